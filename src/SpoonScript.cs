@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class SpoonScript : MonoBehaviour {
+
+    void Start () {
+	
+	}
+	
+	void Update () {
+        // Same 0-to-1 PingPong blink as the mining arrows, so spoons pulse in step with them.
+        Color c = transform.GetComponent<SpriteRenderer>().color;
+        float fade = Mathf.PingPong(Time.time, 1);
+        c.a = fade;
+        transform.GetComponent<SpriteRenderer>().color = c;
+    }
+}
