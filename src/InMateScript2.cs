@@ -144,8 +144,8 @@ public class InMateScript2 : MonoBehaviour {
                 print(ray.transform.name);
                 if (ray.collider.transform.tag == "rat")
                 {
-                    // Both waypoints test the same thing: the rat must be to the left and closer
-                    // than 0.3 units.
+                    // Each end of the walk looks inward: at waypoint 0 (the right end) the rat must be
+                    // to the left, at waypoint 1 (the left end) to the right, closer than 0.3 units.
                     if (currentWaypoint == 0)
                     {
                         if (ray.collider.transform.position.x < transform.position.x && Mathf.Abs(Vector3.Distance(ray.collider.transform.position, transform.position)) < 0.3)
@@ -156,7 +156,7 @@ public class InMateScript2 : MonoBehaviour {
                     }
                     if (currentWaypoint == 1)
                     {
-                        if (ray.collider.transform.position.x < transform.position.x && Mathf.Abs(Vector3.Distance(ray.collider.transform.position, transform.position)) < 0.3)
+                        if (ray.collider.transform.position.x > transform.position.x && Mathf.Abs(Vector3.Distance(ray.collider.transform.position, transform.position)) < 0.3)
                         {
                             print("looking at rat from left");
                             state = States.chasing;

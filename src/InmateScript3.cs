@@ -70,10 +70,10 @@ public class InmateScript3 : MonoBehaviour {
                     currentWaypoint = 0;
                 }
             }
+
+            LookForRat();
         }
 
-        // Update never calls LookForRat, so nothing in this class switches the state to chasing.
-        // It chases only if the state is set from outside.
         if (state == States.chasing)
         {
             if (rat != null)
