@@ -22,6 +22,7 @@ public class GuardControler2D : MonoBehaviour
     private float roundTime = 6f;
     private bool locked, round, makingRound;
     private int currentCell;
+    private Coroutine roundRoutine;
 
     public GameObject rat;
     private bool end;
@@ -55,7 +56,7 @@ public class GuardControler2D : MonoBehaviour
                 if (!makingRound)
                 {
                     makingRound = true;
-                    StartCoroutine(MakeRound());
+                    roundRoutine = StartCoroutine(MakeRound());
                 }
                 //only change cell when the round is over
                 if (!round)
@@ -95,9 +96,7 @@ public class GuardControler2D : MonoBehaviour
                     if (ray.collider.transform.tag == "CellDoor")
                     {
                         ray.collider.transform.parent.GetComponent<CellScript>().CallOpenCell();
-                        // StopCoroutine with a fresh enumerator does not stop the MakeRound that
-                        // is already running; it keeps going until its timer ends.
-                        StopCoroutine(MakeRound());
+                        StopCoroutine(roundRoutine);
                         StartCoroutine(FadeOut());
                         state = States.actuallyBeatPlayer;
                     }

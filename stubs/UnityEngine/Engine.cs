@@ -92,7 +92,7 @@ namespace UnityEngine
         {
             var r = new Routine { owner = owner, routine = routine };
             if (Advance(r)) routines.Add(r);
-            return new Coroutine();
+            return new Coroutine { routine = routine };
         }
 
         // Runs the coroutine to its next yield: null goes on in the next frame, WaitForSeconds once that time has passed.

@@ -95,6 +95,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(r => r.routine == routine);
+        public void StopCoroutine(Coroutine routine) => StopCoroutine(routine.routine);
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -122,5 +123,8 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
-    public class Coroutine { }
+    public class Coroutine
+    {
+        internal IEnumerator routine;
+    }
 }
