@@ -94,8 +94,7 @@ namespace UnityEngine
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(r => r.routine == routine);
-        public void StopCoroutine(Coroutine routine) => StopCoroutine(routine.routine);
+        public void StopCoroutine(Coroutine routine) => Engine.routines.RemoveAll(r => r.routine == routine.routine);
         public static void print(object message) => Debug.Log(message);
     }
 
