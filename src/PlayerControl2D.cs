@@ -60,11 +60,11 @@ public class PlayerControl2D : MonoBehaviour {
         set { locked = value; }
     }
 
-    public void StartMusga(){
+    public void StartMusic(){
         audio.Play();
     }
 
-    public void StopMusga(){
+    public void StopMusic(){
         audio.Stop();
     }
 }

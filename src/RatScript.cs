@@ -33,14 +33,14 @@ public class RatScript : MonoBehaviour {
             if (selected) {
                 ratControl.Lock();
                 col.transform.GetComponent<PlayerControl2D>().Unlock();
-                col.transform.GetComponent<PlayerControl2D>().StartMusga();
+                col.transform.GetComponent<PlayerControl2D>().StartMusic();
                 selected = false;
             } else if (!selected) {
 
                 
                 ratControl.Unlock();
                 col.transform.GetComponent<PlayerControl2D>().Lock();
-                col.transform.GetComponent<PlayerControl2D>().StopMusga();
+                col.transform.GetComponent<PlayerControl2D>().StopMusic();
                 selected = true;
             }
             // Spoons the rat carries are handed to the player on each contact, then cleared so
@@ -74,7 +74,7 @@ public class RatScript : MonoBehaviour {
             selected = false;
             ratControl.Lock();
             GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControl2D>().Unlock();
-            GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControl2D>().StartMusga();
+            GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControl2D>().StartMusic();
             if (selected)
             {
                 audio.Play();
