@@ -22,14 +22,14 @@ public class TrayScript : MonoBehaviour {
 	}
 
     public void SpawnSpoon() {
-        StartCoroutine(FadeOut());
-    }
-
-    public void UnSpawnSpoon() {
         StartCoroutine(FadeIn());
     }
 
-    IEnumerator FadeOut() {
+    public void UnSpawnSpoon() {
+        StartCoroutine(FadeOut());
+    }
+
+    IEnumerator FadeIn() {
         Color c = transform.GetComponent<SpriteRenderer>().color;
         float fade = 0;
         // At one alpha unit per second the fade takes about one second, plus a frame or two.
@@ -45,7 +45,7 @@ public class TrayScript : MonoBehaviour {
         spoonHolder.transform.position = spoonPos.transform.position;
     }
 
-    IEnumerator FadeIn() {
+    IEnumerator FadeOut() {
         // The spoon may already be gone after a pickup, so it is only destroyed if it still
         // exists.
         if(spoonHolder != null) {
