@@ -87,7 +87,7 @@ public class GuardControler2D : MonoBehaviour
             {
                 // This short upward ray only finds the cell door if its collider is within 0.2
                 // units above the guard and on a layer in mask.
-                RaycastHit2D ray = Physics2D.Raycast((Vector2)transform.position, Vector2.up, 0.2f,mask);
+                RaycastHit2D ray = Physics2D.Raycast(transform.position, Vector2.up, 0.2f,mask);
 
                 if(ray.collider != null)
                 {

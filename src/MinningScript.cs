@@ -107,7 +107,7 @@ public class MinningScript : MonoBehaviour {
             currentSpoonDuration = 5;
         }
 
-        SpoonText.GetComponent<Text>().text = string.Empty + spoons + "x";
+        SpoonText.GetComponent<Text>().text = spoons + "x";
     }
 
     /// <summary>

@@ -9,8 +9,7 @@ public class SpoonScript : MonoBehaviour {
 	void Update () {
         // Same 0-to-1 PingPong blink as the mining arrows, so spoons pulse in step with them.
         Color c = transform.GetComponent<SpriteRenderer>().color;
-        float fade = Mathf.PingPong(Time.time, 1);
-        c.a = fade;
+        c.a = Mathf.PingPong(Time.time, 1);
         transform.GetComponent<SpriteRenderer>().color = c;
     }
 }

@@ -13,8 +13,7 @@ public class TrayScript : MonoBehaviour {
     void Start () {
         // Trays start invisible until the first meal.
         Color c = transform.GetComponent<SpriteRenderer>().color;
-        float fade = 0;
-        c.a = fade;
+        c.a = 0;
         transform.GetComponent<SpriteRenderer>().color = c;
     }
 	
