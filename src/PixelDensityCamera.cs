@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Runs in the editor too, so the camera size follows the game view without entering play mode.
+/// </summary>
 [ExecuteInEditMode]
 public class PixelDensityCamera : MonoBehaviour {
 

@@ -1,9 +1,6 @@
 using UnityEngine;
 
 public class PlayerControl2D : MonoBehaviour {
-    /// <summary>
-    /// Runs in the editor too, so the camera size follows the game view without entering play mode.
-    /// </summary>
     private CharacterMoviment2D m_Character;
     public bool locked = false;
     AudioSource audio;
